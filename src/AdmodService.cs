@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Adds nothing to AdsService; it only gives the service this type name.
+/// </summary>
+public class AdmodService : AdsService
+{
+}
