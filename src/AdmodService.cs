@@ -4,6 +4,6 @@ using UnityEngine.Events;
 /// <summary>
 /// Adds nothing to AdsService; it only gives the service this type name.
 /// </summary>
-public class AdmodService : AdsService
+public abstract class AdmodService : AdsService
 {
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System;
+using TalnoNex.Booster;
 
 public class BoosterItem : MonoBehaviour
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using MoreMountains.NiceVibrations;
+using TalnoNex.Booster;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,7 +64,7 @@ public class BoosterPopup : MonoBehaviour
 		// leaves Find returning null and the text line throws.
 		if (playerData.fishingEarnLevel > 0)
 		{
-			Booster booster = boosterCollection.list.Find((Booster x) => x.level == playerData.fishingEarnLevel && x.boosterType == BoosterType.FishingEarning);
+			Booster booster = boosterCollection.list.Find((Booster x) => x.level == playerData.fishingEarnLevel && x.boosterType == BoosterType.FishingGoldEarn);
 			// Booster values are fractions, so 0.25 shows as "25%"; the int cast truncates, so
 			// 0.155 shows as 15.
 			fishingEarningText.text = "- FISHING EARNINGS INCREASE " + (int)(booster.value * 100f) + "%";

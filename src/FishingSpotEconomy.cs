@@ -194,7 +194,7 @@ public class FishingSpotEconomy : MonoBehaviour
         }
         // Assumes a booster entry exists for the current level; Find returns a default value
         // otherwise.
-        var boster = boosterCollection.list.Find(x => x.boosterType == BoosterType.EarnGold && x.level == maxLevelFishingEarn);
+        var boster = boosterCollection.list.Find(x => x.boosterType == BoosterType.FishingGoldEarn && x.level == maxLevelFishingEarn);
         return 1 + boster.value;
     }
 

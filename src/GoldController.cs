@@ -248,7 +248,7 @@ public class GoldController : Singleton<GoldController>,
         {
             // The collection must hold a FishingEarn entry for every level the player can have, or
             // Find returns null.
-            var boosterData = boosterCollection.list.Find(x => x.boosterType == BoosterType.FishingEarn && x.level == maxLevelFishingEarn);
+            var boosterData = boosterCollection.list.Find(x => x.boosterType == BoosterType.FishingGoldEarn && x.level == maxLevelFishingEarn);
             return 1 + boosterData.value;
         }
     }

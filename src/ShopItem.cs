@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using TalnoNex.Booster;
 
 public class ShopItem : MonoBehaviour 
 {

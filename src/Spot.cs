@@ -1,4 +1,5 @@
 using System;
+using TalnoNex;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

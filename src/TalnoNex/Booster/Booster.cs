@@ -11,7 +11,7 @@ namespace TalnoNex.Booster{
 		public Sprite image;
 
 		/// <summary>
-		/// Fractional bonus: GoldController multiplies gold by 1 + value for FishingEarn boosters.
+		/// Fractional bonus: GoldController multiplies gold by 1 + value for FishingGoldEarn boosters.
 		/// </summary>
 		public float value;
 		public double cost;

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps which tutorial steps are finished in PlayerPrefs. Step 2 is the first merge.
+/// </summary>
+public class TutorialManager : Singleton<TutorialManager>
+{
+    public const int FIRST_MERGE = 2;
+
+    public bool isFinish(int step)
+    {
+        return PlayerPrefs.GetInt("Tutorial_" + step) == 1;
+    }
+
+    public void Finish(int step)
+    {
+        PlayerPrefs.SetInt("Tutorial_" + step, 1);
+    }
+}
