@@ -38,6 +38,9 @@ public class CheckingGoldOffline : MonoBehaviour
                 if (PlayerPrefs.GetString("OfflineTime") != string.Empty)
                 {
                     var timeOffline = GetOfflineTime();
+                    // The check runs at Start and again on the focus every start brings, so the
+                    // saved time is used once and the absence is not paid or counted twice.
+                    PlayerPrefs.DeleteKey("OfflineTime");
                     var timeNow = System.DateTime.Now;
                     var dif = timeNow.Subtract(timeOffline);
                     // Truncated to whole seconds; a saved time in the future gives a negative

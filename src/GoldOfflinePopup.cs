@@ -41,7 +41,9 @@ public class GoldOfflinePopup : MonoBehaviour
 			x3Btn.GetComponent<CanvasGroup>().alpha = 0.6f;
 			x3Btn.interactable = false;
 		}
-		// Listeners are added on each Setup and never removed, so repeated Setup calls stack them.
+		// Setup runs at start and again when focus returns, so the old listeners are removed first.
+		x2Btn.onClick.RemoveAllListeners();
+		x3Btn.onClick.RemoveAllListeners();
 		x2Btn.onClick.AddListener(delegate
 		{
 			WatchAdsToX2();

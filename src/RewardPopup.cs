@@ -60,7 +60,7 @@ public class RewardPopup : MonoBehaviour
 				normalSpotReward.SetActive(value: true);
 				normalSpotReward.transform.GetChild(1).GetComponentInChildren<Text>().text = "+ " + datas[i].value;
 			}
-			if (datas[i].item == RewardItem.Gold)
+			if (datas[i].item == RewardItem.FishingSpot)
 			{
 				fishingSpotReward.SetActive(value: true);
 				fishingSpotReward.transform.GetChild(1).GetComponentInChildren<Text>().text = "+ " + datas[i].value;

@@ -40,11 +40,12 @@ public class ServiceCenter : SerializedMonoBehaviour
 
     /// <summary>
     /// Saving is skipped until the FIRST_MERGE tutorial step is finished, so early state is never
-    /// written.
+    /// written. Only losing the focus saves: the focus that every start gets would write the x2
+    /// time away before the offline check reads it.
     /// </summary>
     void OnApplicationFocus(bool hasFocus)
     {
-        if (Singleton<TutorialManager>.Instance.isFinish(TutorialManager.FIRST_MERGE))
+        if (!hasFocus && Singleton<TutorialManager>.Instance.isFinish(TutorialManager.FIRST_MERGE))
             Save();
     }
 
@@ -101,5 +102,9 @@ public static class ServiceExtension
             serviceCenter = GameObject.FindObjectOfType<ServiceCenter>();
         }
         return serviceCenter.GetService<T>();
+    }
+    public static T GetService<T>(this Component component) where T : IGameService
+    {
+        return component.gameObject.GetService<T>();
     }
 }

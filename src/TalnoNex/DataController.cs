@@ -34,6 +34,10 @@ namespace TalnoNex {
             trackers.Add(tracker);
         }
 
+        public void RemoveTracker(IReactive<T> tracker) {
+            trackers.Remove(tracker);
+        }
+
         public System.Type GetDataType()
         {
             return typeof(T);
@@ -62,17 +66,22 @@ namespace TalnoNex {
             foreach(var dataFlow in dataFlows) {
                 var data = (IType)dataFlow.Key;
                 if(typeof(T).Equals(data.GetDataType())) {
-                    var list = (List<IReactive<T>>)dataFlow.Value;
-                    list.Add(tracker);
+                    ((DataFlow<T>)dataFlow.Key).AssignTracker(tracker);
                     return;
                 }
             }
             // This runs after the loop, so the dictionary is not changed while being enumerated.
-            dataFlows.Add(new DataFlow<T>(), new List<IReactive<T>>());
+            var newFlow = new DataFlow<T>();
+            newFlow.AssignTracker(tracker);
+            dataFlows.Add(newFlow, new List<IReactive<T>>());
         }
 
         public void RemoveTracker<T>(IReactive<T> tracker) where T : IData {
-            
+            foreach(var dataFlow in dataFlows) {
+                if(typeof(T).Equals(((IType)dataFlow.Key).GetDataType())) {
+                    ((DataFlow<T>)dataFlow.Key).RemoveTracker(tracker);
+                }
+            }
         }
     }
 }
