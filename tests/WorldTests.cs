@@ -1,0 +1,24 @@
+using UnityEngine;
+using Xunit;
+
+public class WorldTests
+{
+    [Fact]
+    public void FishSwimTheirCurveAndTheCharacterWalksItsOwn()
+    {
+        TestGame.NewAfterFirstMerge();
+        var fish = TestGame.Find("Fish1").transform;
+        var start = fish.position;
+        TestGame.Do("wait 1");
+        Assert.NotEqual(start, fish.position);
+        Assert.InRange(fish.position.x, -2f, 2f);
+        Assert.InRange(fish.position.y, 2.7f, 3.7f);
+
+        var body = TestGame.Find("Character/Body").transform;
+        TestGame.Do("wait 31");
+        var walked = body.position;
+        Assert.Equal(-4f, walked.y, 3);
+        TestGame.Do("wait 6");
+        Assert.NotEqual(walked.x, body.position.x);
+    }
+}
