@@ -85,11 +85,14 @@ public class GoldTests
     [Fact]
     public void TimeAwayPaysThirtyPercentOfTheGoldRateOnceWhicheverWayItIsTaken()
     {
-        StartAway(3600, gem: 3);
+        StartAway(3600, gem: 6);
         Assert.True(TestGame.Find("OfflinePopup").activeSelf);
         Assert.Equal("+2.1K", TestGame.Find<Text>("OfflinePopup/Earn").text);
-        TestGame.Do("click OfflinePopup/X3Button");
-        Assert.Equal(0, TestGame.Player.Gem);
+        // Away again before taking it: the popup is set up a second time.
+        TestGame.Do("focus off");
+        PlayerPrefs.SetString("OfflineTime", DateTime.Now.AddSeconds(-3600).ToString());
+        TestGame.Do("focus on", "wait 0.2", "click OfflinePopup/X3Button");
+        Assert.Equal(3, TestGame.Player.Gem);
         Assert.Equal(3 * 2160, TestGame.Player.Gold, 0);
         Assert.False(TestGame.Find("OfflinePopup").activeSelf);
 
@@ -102,7 +105,7 @@ public class GoldTests
         TestGame.Do("click OfflinePopup/CollectButton");
         Assert.Equal(2160, TestGame.Player.Gold, 0);
 
-        StartAway(60);
+        StartAway(59);
         Assert.False(TestGame.Find("OfflinePopup").activeSelf);
     }
 
