@@ -273,7 +273,6 @@ public static class GameScene
         var buildEffectHolder = UI("BuildEffectHolder", shopUI.ShopView.transform);
         shopUI.buildEffect = Get<Animator>(UI("BuildEffect", buildEffectHolder.transform, typeof(Animator)));
         shopUI.buildEffect.gameObject.SetActive(false);
-        shopUI.ShopView.SetActive(false);
         var shopButton = Button("ShopButton", canvas, shopUI.ShopView, "SetActive", true);
         shopButton.onClick.AddPersistentListener(shopUI, "OpenShopView");
         highlight.shopBtn = shopButton;
