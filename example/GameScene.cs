@@ -87,6 +87,7 @@ public static class GameScene
         animation.DisableAniamtion = "Hide";
         popup.GetComponent<Animator>().clipEndMessages["Hide"] = "DisableObject";
         Button("CloseButton", popup.transform, animation, "AnimationDisable");
+        Label("Title", popup.transform, name);
         popup.SetActive(false);
         return popup;
     }
@@ -448,8 +449,11 @@ public static class GameScene
         roomSetup.boosters = new List<GameObject>();
         foreach (var booster in Resources.Load<BoosterCollection>("Booster Collection").list)
         {
-            var item = Make(booster.ID, room.transform, typeof(SpriteRenderer));
-            Make("New", item.transform).SetActive(false);
+            // Placeholder art that the show command can read: the booster's name and its marker.
+            var item = Make(booster.ID, room.transform, typeof(SpriteRenderer), typeof(TextMeshPro));
+            item.GetComponent<TextMeshPro>().text = booster.boosterName;
+            Make("New", item.transform, typeof(TextMeshPro)).GetComponent<TextMeshPro>().text = "NEW";
+            item.transform.GetChild(0).gameObject.SetActive(false);
             item.SetActive(false);
             roomSetup.boosters.Add(item);
         }
