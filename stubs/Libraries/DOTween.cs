@@ -8,7 +8,7 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, OutBack, InBack, OutBounce
+        Unset, Linear, OutBack
     }
 
     public class Tween

@@ -50,14 +50,9 @@ namespace Spine.Unity
     public class SkeletonGraphic : MonoBehaviour
     {
         public SkeletonDataAsset skeletonDataAsset;
-        public AnimationState AnimationState = new AnimationState();
 
         public void Initialize(bool overwrite)
         {
-            if (overwrite)
-            {
-                AnimationState = new AnimationState();
-            }
         }
     }
 }
