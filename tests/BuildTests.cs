@@ -83,4 +83,17 @@ public class BuildTests
         Assert.Null(again.transform.parent);
         Assert.NotSame(again, PoolingSystem.Instance.CreateNewObjectInPool(PoolID.Cat));
     }
+
+    [Fact]
+    public void AnEventReachesEachListenerOnceUntilItStopsListening()
+    {
+        MMEventManager.RemoveAllListeners();
+        var heard = 0;
+        var listener = new Listener<BuyBoosterEvent>(x => heard++);
+        listener.MMEventStartListening();
+        MMEventManager.TriggerEvent(new BuyBoosterEvent());
+        listener.MMEventStopListening();
+        MMEventManager.TriggerEvent(new BuyBoosterEvent());
+        Assert.Equal(1, heard);
+    }
 }
