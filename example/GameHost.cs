@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -92,7 +93,7 @@ public static class GameHost
         float best = 0.6f;
         foreach (var go in All())
         {
-            if (!go.activeInHierarchy || !go.GetComponents<MonoBehaviour>().Any(x => x.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public) != null || x.GetType().GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public) != null))
+            if (!go.activeInHierarchy || !go.GetComponents<MonoBehaviour>().Any(x => Handles(x, "OnMouseDown") || Handles(x, "OnMouseUp")))
             {
                 continue;
             }
@@ -104,6 +105,11 @@ public static class GameHost
             }
         }
         return hit;
+    }
+
+    static bool Handles(MonoBehaviour behaviour, string message)
+    {
+        return behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) != null;
     }
 
     static string Show()
