@@ -42,7 +42,7 @@ public class DragTests
         Assert.Same(cat, TestGame.CatOn("Spot5"));
         Assert.Null(TestGame.CatOn("Spot1"));
         // Onto nothing: it goes back to its spot.
-        TestGame.Do("drag Spot5 MainArea");
+        TestGame.Do("drag Spot5 Room");
         Assert.Same(cat, TestGame.CatOn("Spot5"));
         // Onto an egg of its level, a cat of another level or a top-level cat: they swap.
         var egg = TestGame.PlaceCat("Spot6", 1, egg: true);
