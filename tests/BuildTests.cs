@@ -8,7 +8,7 @@ public class BuildTests
     [Fact]
     public void SavedDataIsWrittenAndReadBackThroughJson()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cat-game-tests", Guid.NewGuid().ToString("N"));
+        TestGame.NewFolder();
         var service = new DataProviderService();
         service.Init();
         service.LoadSingleData<PlayerData>(new DataMapping("PLAYER_DATA", "-", "PData"));
@@ -41,7 +41,7 @@ public class BuildTests
     [Fact]
     public void SaveDataKeepsTheFlagsAndTheHighestCat()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cat-game-tests", Guid.NewGuid().ToString("N"));
+        TestGame.NewFolder();
         Assert.False(SaveData.isSoundMute());
         SaveData.MuteSound();
         Assert.True(SaveData.isSoundMute());

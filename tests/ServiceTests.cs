@@ -104,7 +104,7 @@ public class ServiceTests
     [Fact]
     public void MultipleDataIsSeededFromResourcesOnceThenReadFromTheFolder()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cat-game-tests", Guid.NewGuid().ToString("N"));
+        TestGame.NewFolder();
         var service = new DataProviderService();
         service.Init();
         service.LoadMultipleData<PlayerData>(new DataMapping("PLAYERS", "TestPlayers", "Players"));

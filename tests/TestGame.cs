@@ -14,9 +14,18 @@ public static class TestGame
 
     public static void New()
     {
+        NewFolder();
+        Restart();
+    }
+
+    /// <summary>
+    /// Points the saves and PlayerPrefs at a new empty folder.
+    /// </summary>
+    public static void NewFolder()
+    {
         Folder = Path.Combine(Path.GetTempPath(), "cat-game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Folder);
-        Restart();
+        Application.persistentDataPath = Folder;
     }
 
     /// <summary>
