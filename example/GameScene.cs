@@ -190,6 +190,8 @@ public static class GameScene
         // Script order: the services and the data first, then the scene.
         services.SetActive(true);
         dataLoad.SetActive(true);
+        // The popup's reference to the Booster Collection asset: the one the data service holds.
+        game.GetComponentInChildren<BoosterPopup>(true).boosterCollection = serviceCenter.GetService<DataService>().GetSingleData<BoosterCollection>("BOOSTER_COLLECTION");
         game.SetActive(true);
     }
 
@@ -468,9 +470,11 @@ public static class GameScene
 
     static void BuildCharacter(Transform game, Transform canvas)
     {
-        var character = Make("Character", game, typeof(CharacterMovement)).GetComponent<CharacterMovement>();
+        // The walker is drawn by the Character object itself: it walks its own transform and hides
+        // it between trips.
+        var character = Make("Character", game, typeof(CharacterMovement), typeof(SkeletonAnimation)).GetComponent<CharacterMovement>();
         character.BGCurve = Curve("CharacterPath", game, new Vector2(0, -4f), new Vector3(-3, 0), new Vector3(3, 0));
-        character.characterTranform = Make("Body", character.transform, typeof(SkeletonAnimation)).transform;
+        character.characterTranform = character.transform;
         character.girlInRoom = Make("GirlInRoom", game.Find("Room"));
         character.state = CharacterState.Rest;
         var x5 = Popup("X5GoldPopup", canvas, typeof(X5GoldPopup)).GetComponent<X5GoldPopup>();

@@ -69,4 +69,15 @@ public class BoosterTests
         Assert.True(booster.activeSelf);
         Assert.False(booster.transform.GetChild(0).gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ALaterStartShowsTheOwnedBoostersBonusAtTheFirstOpening()
+    {
+        TestGame.NewAfterFirstMerge();
+        TestGame.Player.fishingEarnLevel = 1;
+        TestGame.Do("quit");
+        TestGame.Restart();
+        TestGame.Do("click BoosterButton");
+        Assert.Equal("- FISHING EARNINGS INCREASE 10%", TestGame.Find<Text>("BoosterPopup/FishingEarning").text);
+    }
 }
