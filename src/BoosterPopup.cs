@@ -45,6 +45,7 @@ public class BoosterPopup : MonoBehaviour
 			// transform, which can leave the prefab scaled or offset inside the layout.
 			item.transform.SetParent(container);
 			item.OnBuyItem += UpdateNotify;
+			item.OnBuyItem += CheckAllItems;
 			RectTransform component = item.GetComponent<RectTransform>();
 			component.localPosition = Vector3.zero;
 			component.anchoredPosition = Vector3.zero;
@@ -93,6 +94,13 @@ public class BoosterPopup : MonoBehaviour
 	private void UpdateNotify()
 	{
 		notify.SetActive(true);
+	}
+
+	private void CheckAllItems()
+	{
+		// A purchase spends gold and opens the next level of its track, so every row re-checks
+		// its buy button.
+		boosters.ForEach((BoosterItem x) => x.CheckState());
 	}
 
 	private void Sort()

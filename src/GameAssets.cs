@@ -19,11 +19,13 @@ public class TemplateList : ScriptableObject
             value /= 1000;
             unit++;
         }
+        // Values made with float factors, such as a discounted price, can fall a hair under a whole
+        // number (284.99999…); rounding to float precision before flooring keeps it whole.
         if (unit == 0)
         {
-            return Math.Floor(value).ToString(CultureInfo.InvariantCulture);
+            return Math.Floor((float)value).ToString(CultureInfo.InvariantCulture);
         }
-        return (Math.Floor(value * 10) / 10).ToString("0.#", CultureInfo.InvariantCulture) + units[unit];
+        return (Math.Floor((float)(value * 10)) / 10).ToString("0.#", CultureInfo.InvariantCulture) + units[unit];
     }
 }
 

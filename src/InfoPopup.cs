@@ -40,6 +40,8 @@ public class InfoPopup : MonoBehaviour
 		currentLevel = catData.level;
 		catName.text = string.Concat("", catData.catName);
 		catLevel.text = string.Concat("", catData.level);
+		lockImage.gameObject.SetActive(value: false);
+		iconAnimation.gameObject.SetActive(value: true);
 		revenueProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
 		fishingRateProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
 		iconAnimation.skeletonDataAsset = catData.OnSpotAnim;

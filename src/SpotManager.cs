@@ -92,9 +92,9 @@ public class SpotManager : Singleton<SpotManager>
     }
     public Spot FindNearestSpot(Cat cat)
     {
-        // Returns the first spot in list order within 1.5 units, which is not necessarily the
-        // closest one.
-        var nearestSpot = spots.Find(x => Vector2.Distance(x.transform.position, cat.transform.position) < 1.5f);
+        // Returns the first active spot in list order within 1.5 units, which is not necessarily
+        // the closest one.
+        var nearestSpot = spots.Find(x => Vector2.Distance(x.transform.position, cat.transform.position) < 1.5f && x.gameObject.activeSelf);
         return nearestSpot;
     }
 

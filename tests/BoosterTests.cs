@@ -80,4 +80,17 @@ public class BoosterTests
         TestGame.Do("click BoosterButton");
         Assert.Equal("- FISHING EARNINGS INCREASE 10%", TestGame.Find<Text>("BoosterPopup/FishingEarning").text);
     }
+
+    [Fact]
+    public void AfterAPurchaseARowThePlayerCanNoLongerAffordCannotBeBought()
+    {
+        TestGame.New();
+        GoldController.Instance.AddGold(2500);
+        TestGame.Do("click BoosterButton");
+        Assert.True(Row("CatTree1").buyButton.interactable);
+        Row("FishingNet1").buyButton.OnPointerClick(null);
+        Assert.False(Row("CatTree1").buyButton.interactable);
+        Row("CatTree1").buyButton.OnPointerClick(null);
+        Assert.Equal(1500, TestGame.Player.Gold);
+    }
 }

@@ -81,6 +81,17 @@ public class DragTests
         cat.SendMessage("OnMouseUp");
         Assert.False(same.GetComponent<CatGraphic>().highlight.activeSelf);
     }
+
+    [Fact]
+    public void ACatDroppedWhereAHiddenSpotIsGoesBack()
+    {
+        TestGame.New();
+        var cat = TestGame.PlaceCat("FishingSpot1", 1);
+        TestGame.Do("drag FishingSpot1 FishingSpot3");
+        Assert.Same(cat, TestGame.CatOn("FishingSpot1"));
+        Assert.Null(TestGame.CatOn("FishingSpot3"));
+        Assert.False(TestGame.Find("FishingSpot3").activeSelf);
+    }
 }
 
 /// <summary>

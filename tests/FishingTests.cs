@@ -68,4 +68,13 @@ public class FishingTests
         Assert.Equal(950, TestGame.Player.Gold, 3);
         Assert.Equal(5, GoldController.Instance.CalculateGoldAvg(), 3);
     }
+
+    [Fact]
+    public void AnEggDroppedOnAFishingSpotFishesThere()
+    {
+        TestGame.New();
+        TestGame.PlaceCat("Spot1", 1, egg: true);
+        TestGame.Do("drag Spot1 FishingSpot1", "click Cat(Clone)/UnlockButton", "wait 3.2");
+        Assert.Equal(10, TestGame.Find<FishingSpotEconomy>("FishingSpot1").GetGold());
+    }
 }

@@ -53,6 +53,17 @@ public class PopupTests
     }
 
     [Fact]
+    public void TheInfoPopupShowsTheCatItOpensOnAfterALockedOneWasBrowsed()
+    {
+        TestGame.New();
+        TestGame.Do("click ShopButton", "click ShopItem(Clone)#1/InfoButton", "click InfoPopup/NextButton", "click InfoPopup/CloseButton");
+        TestGame.Do("click ShopItem(Clone)#1/InfoButton");
+        Assert.Equal("Mittens", TestGame.Find<Text>("InfoPopup/Name").text);
+        Assert.False(TestGame.Find("InfoPopup/Lock").activeSelf);
+        Assert.True(TestGame.Find("InfoPopup/Icon").activeSelf);
+    }
+
+    [Fact]
     public void SettingsToggleTheSavedFlagsTheSoundAndTheirSprites()
     {
         TestGame.New();

@@ -119,4 +119,13 @@ public class ShopTests
         Assert.Equal(1, opened);
         MMEventManager.RemoveListener(listener);
     }
+
+    [Fact]
+    public void ADiscountedWholePriceIsShownWhole()
+    {
+        TestGame.New();
+        TestGame.Player.discountShopLevel = 1;
+        TestGame.Do("click ShopView/CloseButton", "click ShopButton");
+        Assert.Equal("285", Row(2).priceText.text);
+    }
 }

@@ -9,18 +9,23 @@ namespace TalnoNex.Game {
         public SkeletonAnimation skeletonAnimation;
         public string catchAnimation = "Catch";
         public string idleAnimation = "Idle";
-        private AnimationState animationState;
         private float pivotTime;
+
+        // A skeleton rebuilt with new data has a new animation state, so the play calls always
+        // use the skeleton's current one.
+        private AnimationState animationState {
+            get { return skeletonAnimation.AnimationState; }
+        }
 
         public void SetPivotTime(float time) {
             pivotTime = time;
         }
 
         /// <summary>
-        /// A skeleton rebuilt with new data has a new animation state.
+        /// Builds the skeleton from its data if it is not built yet; a built one keeps its state.
         /// </summary>
         public void RefreshAnimationData() {
-            animationState = skeletonAnimation.AnimationState;
+            skeletonAnimation.Initialize(false);
         }
 
         public void PlayCatchFish() {
