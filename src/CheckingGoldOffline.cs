@@ -77,10 +77,10 @@ public class CheckingGoldOffline : MonoBehaviour
                             offlineTimeInSecond = 24 * 60 * 60 * maxDayoffline;
                         }
 
-                        // Pays 30% of the live rate, doubled for the x2 part. At 2 gold/s, 3,600 s
-                        // with 600 s of x2 gives 3,000 × 0.6 + 600 × 1.2 = 2,520.
-                        var reward = ((offlineTimeInSecond - x2Time) * GoldController.Instance.CalculateGoldAvg() * 0.3f) +
-                                     (x2Time * (GoldController.Instance.CalculateGoldAvg() * 0.3f * 2));
+                        // Pays 30% of the rate without the live x2 or x5, doubled for the x2 part.
+                        // At 2 gold/s, 3,600 s with 600 s of x2 gives 3,000 × 0.6 + 600 × 1.2 = 2,520.
+                        var reward = ((offlineTimeInSecond - x2Time) * GoldController.Instance.CalculateBaseGoldAvg() * 0.3f) +
+                                     (x2Time * (GoldController.Instance.CalculateBaseGoldAvg() * 0.3f * 2));
 
 
                         earnText.text = "+" + templateList.ParseToString(reward) + "";

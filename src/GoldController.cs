@@ -78,15 +78,7 @@ public class GoldController : Singleton<GoldController>,
 
     public double CalculateGoldAvg()
     {
-        var spots = SpotManager.Instance.fishingSpots;
-        double goldAvg = 0;
-        for (var i = 0; i < spots.Count; i++)
-        {
-            if (spots[i].cat != null)
-            {
-                goldAvg += GetGoldEvg(spots[i].cat.GetData());
-            }
-        }
+        var goldAvg = CalculateBaseGoldAvg();
         // The multipliers do not stack: x5 wins, so both active gives ×5, not ×10.
         if (goldX5Data.isX5Active)
         {
@@ -95,6 +87,23 @@ public class GoldController : Singleton<GoldController>,
         else if (goldX2Data.isX2Active)
         {
             goldAvg *= 2;
+        }
+        return goldAvg;
+    }
+
+    /// <summary>
+    /// The fishing cats' gold per second with boosters, without the live x2 or x5.
+    /// </summary>
+    public double CalculateBaseGoldAvg()
+    {
+        var spots = SpotManager.Instance.fishingSpots;
+        double goldAvg = 0;
+        for (var i = 0; i < spots.Count; i++)
+        {
+            if (spots[i].cat != null)
+            {
+                goldAvg += GetGoldEvg(spots[i].cat.GetData());
+            }
         }
         return goldAvg;
     }

@@ -52,6 +52,11 @@ public static class SaveData
         PlayerPrefs.SetInt("FirstBuy", 1);
     }
 
+    public static void ResetFirstBuy()
+    {
+        PlayerPrefs.DeleteKey("FirstBuy");
+    }
+
     public static void SetQuickBuy(int level)
     {
         PlayerPrefs.SetInt("QuickBuy", level);

@@ -67,6 +67,10 @@ public class GoldTests
         Assert.False(X5.isX5Active);
     }
 
+    // The saved time is in whole seconds, so the same absence may count one second more: one
+    // level-1 cat's offline pay for a second (30% of 2 gold/s, and a hair for float error).
+    const double OneSecond = 0.601;
+
     static void StartAway(int seconds, int timeX2 = 0, int gem = 0)
     {
         TestGame.NewAfterFirstMerge();
@@ -93,17 +97,17 @@ public class GoldTests
         PlayerPrefs.SetString("OfflineTime", DateTime.Now.AddSeconds(-3600).ToString());
         TestGame.Do("focus on", "wait 0.2", "click OfflinePopup/X3Button");
         Assert.Equal(3, TestGame.Player.Gem);
-        Assert.Equal(3 * 2160, TestGame.Player.Gold, 0);
+        Assert.Equal(3 * 2160, TestGame.Player.Gold, 3 * OneSecond);
         Assert.False(TestGame.Find("OfflinePopup").activeSelf);
 
         StartAway(3600);
         Assert.False(TestGame.Find<Button>("OfflinePopup/X3Button").interactable);
         TestGame.Do("click OfflinePopup/X2Button");
-        Assert.Equal(2 * 2160, TestGame.Player.Gold, 0);
+        Assert.Equal(2 * 2160, TestGame.Player.Gold, 2 * OneSecond);
 
         StartAway(3600);
         TestGame.Do("click OfflinePopup/CollectButton");
-        Assert.Equal(2160, TestGame.Player.Gold, 0);
+        Assert.Equal(2160, TestGame.Player.Gold, OneSecond);
 
         StartAway(59);
         Assert.False(TestGame.Find("OfflinePopup").activeSelf);
@@ -114,12 +118,15 @@ public class GoldTests
     {
         StartAway(3600, timeX2: 600);
         TestGame.Do("click OfflinePopup/CollectButton");
-        Assert.Equal(2520, TestGame.Player.Gold, 0);
+        Assert.Equal(2520, TestGame.Player.Gold, OneSecond);
         Assert.False(X2.isX2Active);
 
+        // x2 outlasts the absence and resumes; the absence is paid doubled once, not at the live x2.
         StartAway(1000, timeX2: 1800);
         Assert.True(X2.isX2Active);
         Assert.InRange(X2.currentCoolDown, 790, 800);
+        TestGame.Do("click OfflinePopup/CollectButton");
+        Assert.Equal(1000 * 1.2, TestGame.Player.Gold, 2 * OneSecond);
 
         StartAway(4 * 24 * 3600);
         TestGame.Do("click OfflinePopup/CollectButton");

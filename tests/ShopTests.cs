@@ -128,4 +128,16 @@ public class ShopTests
         TestGame.Do("click ShopView/CloseButton", "click ShopButton");
         Assert.Equal("285", Row(2).priceText.text);
     }
+
+    [Fact]
+    public void ARestartBeforeTheFirstMergeIsANewGameWhoseFirstQuickBuyIsFree()
+    {
+        TestGame.New();
+        TestGame.Do("click QuickBuyButton", "quit");
+        TestGame.Restart();
+        Assert.Equal("Free", TestGame.Find<Text>("QuickBuyButton/Price").text);
+        TestGame.Do("click QuickBuyButton");
+        Assert.False(TestGame.CatOn("Spot1").isEgg);
+        Assert.Equal(0, TestGame.Player.Gold);
+    }
 }
