@@ -37,6 +37,8 @@ public class DataLoadSupport : MonoBehaviour
         if (missionData.list == null || missionData.list.Count == 0)
         {
             Debug.Log("Assign data");
+            // A saved file whose list reads as null gets a new list to fill.
+            if (missionData.list == null) missionData.list = new List<MissionData>();
             var tmp = dataService.GetSingleData<MissionCollection>("MiSSION_COLLECTION").list;
             tmp.ForEach(mission =>
             {

@@ -23,5 +23,9 @@ public class StartTests
         Assert.Equal(1234, TestGame.Player.Gold);
         Assert.Equal(7, TestGame.Player.Gem);
         Assert.Equal(collection.Count, TestGame.Data<MissionDataList>("MISSION_DATA").list.Count);
+
+        File.WriteAllText(TestGame.SaveFile("MissionData"), "{\"list\":null}");
+        TestGame.Restart();
+        Assert.Equal(collection.Count, TestGame.Data<MissionDataList>("MISSION_DATA").list.Count);
     }
 }
