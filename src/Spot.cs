@@ -16,14 +16,15 @@ public class Spot : MonoBehaviour, MMEventListener<MMMoveCatEvent>, MMEventListe
     private TextMeshPro numberText;
 
     /// <summary>
-    /// CatOut is invoked after cat is cleared, so listeners always receive null here.
+    /// CatOut is invoked after cat is cleared, with the cat that left.
     /// </summary>
     public void ClearSpot()
     {
         // Must only be called on an occupied spot, since cat is dereferenced.
         cat.OnUpdateLevel -= UpgradeCat;
+        var leavingCat = cat;
         cat = null;
-        CatOut?.Invoke(cat);
+        CatOut?.Invoke(leavingCat);
         catNumber.SetActive(false);
     }
     public void AddCat(Cat _cat)
