@@ -57,17 +57,18 @@ public class FishingSpotEconomy : MonoBehaviour
 
     private void UpLevelCat()
     {
-        // Gold earned at the old level is paid out before the data switches to the new level's
-        // rates.
-        CollectGoldInSpot();
+        // The data switches to the new level first, so the cycle that the payout restarts fishes
+        // at the new level's pace; the payout itself does not read the level.
         if (cat != null)
         {
             catData = cat.GetData();
         }
+        CollectGoldInSpot();
     }
 
     public void ClearCat(Cat _cat)
     {
+        _cat.OnUpdateLevel -= UpLevelCat;
         // Pays out before clearing, since CollectGoldInSpot does nothing once cat is null.
         CollectGoldInSpot();
         cat = null;
