@@ -150,7 +150,11 @@ public class GoldController : Singleton<GoldController>,
             OnChangeGoldAvg(CalculateGoldAvg());
         }
 
-        goldEffect.SetActive(false);
+        // The effect stays on while x5 is still running.
+        if (!goldX5Data.isX5Active)
+        {
+            goldEffect.SetActive(false);
+        }
     }
 
     public void EnableX5Gold()
