@@ -91,7 +91,7 @@ public class CharacterMovement : MonoBehaviour
         float randomTimeToIdle = 0;
         float idleTime = 0;
         count++;
-        // Only the first rest after start uses _restFirstTime; later rests use _restTime.
+        // Only the first rest after start or Reset uses _restFirstTime; later rests use _restTime.
         if (count == 1)
         {
             yield return new WaitForSeconds(_restFirstTime);
@@ -148,7 +148,9 @@ public class CharacterMovement : MonoBehaviour
     {
         var pos = curve.CalcPositionByDistanceRatio(0);
         characterTranform.SetXY(pos.x, pos.y);
-        Invoke("Travel", _restFirstTime);
+        // RandomIdle waits out the rest, and a count of zero makes it the first rest's length.
+        count = 0;
+        Invoke("Travel", 0);
         StopCoroutine("RandomIdle");
         transform.SetXY(20, 20);
         state = CharacterState.Rest;
