@@ -33,8 +33,8 @@ public class CharacterMovement : MonoBehaviour
         renderer = characterTranform.gameObject.GetComponent<SkeletonAnimation>();
         goldController = FindObjectOfType<GoldController>();
         curve = new BGCurveBaseMath(BGCurve);
-        // The character does not start until tutorial step 2 is finished.
-        if (TutorialManager.Instance.isFinish(2))
+        // The character does not start until the first merge.
+        if (TutorialManager.Instance.isFinish(TutorialManager.FIRST_MERGE))
         {
             Invoke("Travel", 0);
         }

@@ -28,67 +28,64 @@ public class CheckingGoldOffline : MonoBehaviour
 
     private IEnumerator CheckOffline()
     {
-        if (TutorialManager.Instance.isFinish(2))
+        if (TutorialManager.Instance.isFinish(TutorialManager.FIRST_MERGE))
         {
-            if (TutorialManager.Instance.isFinish(2))
+            templateList = this.GetService<DataService>().GetSingleData<TemplateList>("TEMPLATE");
+            yield return new WaitForSeconds(0.1f);
+            // With no saved time yet, nothing is paid.
+            if (PlayerPrefs.GetString("OfflineTime") != string.Empty)
             {
-                templateList = this.GetService<DataService>().GetSingleData<TemplateList>("TEMPLATE");
-                yield return new WaitForSeconds(0.1f);
-                // With no saved time yet, nothing is paid.
-                if (PlayerPrefs.GetString("OfflineTime") != string.Empty)
+                var timeOffline = GetOfflineTime();
+                // The check runs at Start and again on the focus every start brings, so the
+                // saved time is used once and the absence is not paid or counted twice.
+                PlayerPrefs.DeleteKey("OfflineTime");
+                var timeNow = System.DateTime.Now;
+                var dif = timeNow.Subtract(timeOffline);
+                // Truncated to whole seconds; a saved time in the future gives a negative
+                // value, and nothing is paid.
+                int offlineTimeInSecond = (int)dif.TotalSeconds;
+                Debug.Log("Offline time : " + offlineTimeInSecond);
+
+                // Absences of 60 s or less pay nothing.
+                if (offlineTimeInSecond > 60)
                 {
-                    var timeOffline = GetOfflineTime();
-                    // The check runs at Start and again on the focus every start brings, so the
-                    // saved time is used once and the absence is not paid or counted twice.
-                    PlayerPrefs.DeleteKey("OfflineTime");
-                    var timeNow = System.DateTime.Now;
-                    var dif = timeNow.Subtract(timeOffline);
-                    // Truncated to whole seconds; a saved time in the future gives a negative
-                    // value, and nothing is paid.
-                    int offlineTimeInSecond = (int)dif.TotalSeconds;
-                    Debug.Log("Offline time : " + offlineTimeInSecond);
-
-                    // Absences of 60 s or less pay nothing.
-                    if (offlineTimeInSecond > 60)
+                    int x2Time = 0;
+                    if (playerData.timeX2 > 0)
                     {
-                        int x2Time = 0;
-                        if (playerData.timeX2 > 0)
+                        // Remaining x2 time covers the start of the absence; if it outlasts
+                        // the absence, x2 resumes with what is left.
+                        if (playerData.timeX2 >= offlineTimeInSecond)
                         {
-                            // Remaining x2 time covers the start of the absence; if it outlasts
-                            // the absence, x2 resumes with what is left.
-                            if (playerData.timeX2 >= offlineTimeInSecond)
-                            {
-                                x2Time = offlineTimeInSecond;
-                                playerData.timeX2 = playerData.timeX2 - offlineTimeInSecond;
-                                goldX2Data.currentCoolDown = playerData.timeX2;
-                                GoldController.Instance.EnableX2Gold(playerData.timeX2);
-                            }
-                            else
-                            {
-                                x2Time = playerData.timeX2;
-                                playerData.timeX2 = 0;
-                                goldX2Data.currentCoolDown = 0;
-                            }
+                            x2Time = offlineTimeInSecond;
+                            playerData.timeX2 = playerData.timeX2 - offlineTimeInSecond;
+                            goldX2Data.currentCoolDown = playerData.timeX2;
+                            GoldController.Instance.EnableX2Gold(playerData.timeX2);
                         }
-
-                        // The cap is applied after x2Time is taken: 3 days is 259,200 s.
-                        if (offlineTimeInSecond > 24 * 60 * 60 * maxDayoffline)
+                        else
                         {
-                            offlineTimeInSecond = 24 * 60 * 60 * maxDayoffline;
+                            x2Time = playerData.timeX2;
+                            playerData.timeX2 = 0;
+                            goldX2Data.currentCoolDown = 0;
                         }
-
-                        // Pays 30% of the rate without the live x2 or x5, doubled for the x2 part.
-                        // At 2 gold/s, 3,600 s with 600 s of x2 gives 3,000 × 0.6 + 600 × 1.2 = 2,520.
-                        var reward = ((offlineTimeInSecond - x2Time) * GoldController.Instance.CalculateBaseGoldAvg() * 0.3f) +
-                                     (x2Time * (GoldController.Instance.CalculateBaseGoldAvg() * 0.3f * 2));
-
-
-                        earnText.text = "+" + templateList.ParseToString(reward) + "";
-
-
-                        offLineGoldPopup.SetActive(true);
-                        offLineGoldPopup.GetComponent<GoldOfflinePopup>().Setup(reward);
                     }
+
+                    // The cap is applied after x2Time is taken: 3 days is 259,200 s.
+                    if (offlineTimeInSecond > 24 * 60 * 60 * maxDayoffline)
+                    {
+                        offlineTimeInSecond = 24 * 60 * 60 * maxDayoffline;
+                    }
+
+                    // Pays 30% of the rate without the live x2 or x5, doubled for the x2 part.
+                    // At 2 gold/s, 3,600 s with 600 s of x2 gives 3,000 × 0.6 + 600 × 1.2 = 2,520.
+                    var reward = ((offlineTimeInSecond - x2Time) * GoldController.Instance.CalculateBaseGoldAvg() * 0.3f) +
+                                 (x2Time * (GoldController.Instance.CalculateBaseGoldAvg() * 0.3f * 2));
+
+
+                    earnText.text = "+" + templateList.ParseToString(reward) + "";
+
+
+                    offLineGoldPopup.SetActive(true);
+                    offLineGoldPopup.GetComponent<GoldOfflinePopup>().Setup(reward);
                 }
             }
         }

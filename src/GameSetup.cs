@@ -5,8 +5,8 @@ public class GameSetup : MonoBehaviour
     SpotManager spotManager;
     void Start()
     {
-        // Saved cats are restored only after tutorial step 2 is finished.
-        if (!TutorialManager.Instance.isFinish(2))
+        // Saved cats are restored only after the first merge.
+        if (!TutorialManager.Instance.isFinish(TutorialManager.FIRST_MERGE))
         {
             return;
         }
