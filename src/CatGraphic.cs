@@ -30,7 +30,7 @@ public class CatGraphic : MonoBehaviour,
     private DOTweenAnimation _DOTweenAnimation;
     private SpinePlayInFrame spinePlayInFrame;
     private const string DefaultLayer = "Default";
-    private const string RailtLayer = "Rail";
+    private const string RailLayer = "Rail";
 
     private void Start()
     {
@@ -69,9 +69,9 @@ public class CatGraphic : MonoBehaviour,
         }
         highlight.SetActive(true);
         // DisableHighlight puts these objects back on the Default layer.
-        highlight.gameObject.layer = LayerMask.NameToLayer(RailtLayer);
-        _meshOnSpot.gameObject.layer = LayerMask.NameToLayer(RailtLayer);
-        _meshFishing.gameObject.layer = LayerMask.NameToLayer(RailtLayer);
+        highlight.gameObject.layer = LayerMask.NameToLayer(RailLayer);
+        _meshOnSpot.gameObject.layer = LayerMask.NameToLayer(RailLayer);
+        _meshFishing.gameObject.layer = LayerMask.NameToLayer(RailLayer);
     }
 
     public void DisableHighlight()

@@ -34,7 +34,7 @@ public class FishingSpotEconomy : MonoBehaviour
         boosterCollection = gameObject.GetService<DataService>().GetSingleData<BoosterCollection>("BOOSTER_COLLECTION");
         playerData = gameObject.GetService<DataService>().GetSingleData<PlayerData>("PLAYER_DATA");
         spot = GetComponent<Spot>();
-        spot.CatIn += AssingCat;
+        spot.CatIn += AssignCat;
         spot.CatOut += ClearCat;
         basket.gameObject.SetActive(false);
         coolDownCountForTutorial = 0;
@@ -43,7 +43,7 @@ public class FishingSpotEconomy : MonoBehaviour
     /// <summary>
     /// Restarts the fishing cycle from the beginning each time a cat is assigned.
     /// </summary>
-    public void AssingCat(Cat _cat)
+    public void AssignCat(Cat _cat)
     {
         cat = _cat;
         cat.OnUpdateLevel += UpLevelCat;
@@ -195,8 +195,8 @@ public class FishingSpotEconomy : MonoBehaviour
         }
         // Assumes a booster entry exists for the current level; Find returns a default value
         // otherwise.
-        var boster = boosterCollection.list.Find(x => x.boosterType == BoosterType.FishingGoldEarn && x.level == maxLevelFishingEarn);
-        return 1 + boster.value;
+        var booster = boosterCollection.list.Find(x => x.boosterType == BoosterType.FishingGoldEarn && x.level == maxLevelFishingEarn);
+        return 1 + booster.value;
     }
 
 }

@@ -102,7 +102,7 @@ public class GoldController : Singleton<GoldController>,
         {
             if (spots[i].cat != null)
             {
-                goldAvg += GetGoldEvg(spots[i].cat.GetData());
+                goldAvg += GetGoldAvg(spots[i].cat.GetData());
             }
         }
         return goldAvg;
@@ -192,7 +192,7 @@ public class GoldController : Singleton<GoldController>,
         }
     }
 
-    private double GetGoldEvg(CatData catData)
+    private double GetGoldAvg(CatData catData)
     {
         // Capacity is always 5 × rate, so cycleTime is 5. Level 1 with restTime 10: 10 / (10/5 +
         // 3) = 2 gold/s before boosters.

@@ -3,11 +3,11 @@ using UnityEngine.Events;
 
 public class GoldX5Data 
 {
-	public GoldX5Data(int diamondCost, int time, bool isX2Active, int currentCoolDown)
+	public GoldX5Data(int diamondCost, int time, bool isX5Active, int currentCoolDown)
 	{
 		this.diamondCost = diamondCost;
 		this.time = time;
-		this.isX5Active = isX2Active;
+		this.isX5Active = isX5Active;
 		this.currentCoolDown = currentCoolDown;
 	}
 

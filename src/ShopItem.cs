@@ -49,12 +49,12 @@ public class ShopItem : MonoBehaviour
 
 	void SetDiscountText()
 	{
-		float disCountValue = GetDiscount();
-		if (disCountValue > 0)
+		float discountValue = GetDiscount();
+		if (discountValue > 0)
 		{
 			// A discount value of 0.15 shows as "15% OFF"; the cast truncates, so 0.159 still
 			// shows 15.
-			discountText.text = "<b><size=30>" + (int)(disCountValue * 100) + "%</size></b><size=20>\nOFF</size>";
+			discountText.text = "<b><size=30>" + (int)(discountValue * 100) + "%</size></b><size=20>\nOFF</size>";
 			discountText.transform.parent.gameObject.SetActive(true);
 			}
 		else
@@ -174,7 +174,7 @@ public class ShopItem : MonoBehaviour
             shopUI.fullSlotPopup.SetActive(true);
         }
         shopUI.CheckQuickBuy();
-        shopUI.CheckALlButton();
+        shopUI.CheckAllButton();
     }
 
     /// <summary>
@@ -312,15 +312,15 @@ public class ShopItem : MonoBehaviour
 	{
 		// The discount is the value of the ShopDiscount booster matching the current discount
 		// level; level 0 means none.
-		int maxLeveldiscountEarn = playerData.discountShopLevel;
-		if (maxLeveldiscountEarn == 0)
+		int maxLevelDiscount = playerData.discountShopLevel;
+		if (maxLevelDiscount == 0)
 		{
 			return 0;
 			}
 			
 		// Assumes a booster exists for every reachable discount level; Find returns null
 		// otherwise.
-		var booster = boosterCollection.list.Find(x => x.boosterType == BoosterType.ShopDiscount && x.level == maxLeveldiscountEarn) as Booster;
+		var booster = boosterCollection.list.Find(x => x.boosterType == BoosterType.ShopDiscount && x.level == maxLevelDiscount) as Booster;
 		return booster.value;
 		}
 

@@ -111,7 +111,7 @@ MMEventListener<MMFinishMergeCatEvent>
 		Singleton<FacebookTracking>.Instance.SendFbEvent(FacebookTracking.SHOP_TAP);
 	}
 	
-	public void CheckALlButton()
+	public void CheckAllButton()
 	{
 		itemsList.ForEach(x => x.CheckUnlock());
 	}
