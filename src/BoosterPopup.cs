@@ -46,10 +46,10 @@ public class BoosterPopup : MonoBehaviour
 			item.transform.SetParent(container);
 			item.OnBuyItem += UpdateNotify;
 			item.OnBuyItem += CheckAllItems;
-			RectTransform component = item.GetComponent<RectTransform>();
-			component.localPosition = Vector3.zero;
-			component.anchoredPosition = Vector3.zero;
-			component.localScale = Vector3.one;
+			RectTransform rect = item.GetComponent<RectTransform>();
+			rect.localPosition = Vector3.zero;
+			rect.anchoredPosition = Vector3.zero;
+			rect.localScale = Vector3.one;
 			item.Setup(boosterCollection.list[i]);
 		}
 		Sort();
@@ -76,8 +76,8 @@ public class BoosterPopup : MonoBehaviour
 		}
 		if (playerData.discountShopLevel > 0)
 		{
-			Booster booster2 = boosterCollection.list.Find((Booster x) => x.level == playerData.discountShopLevel && x.boosterType == BoosterType.ShopDiscount);
-			discountText.text = "- ALL CATS " + (int)(booster2.value * 100f) + "% OFF";
+			Booster discountBooster = boosterCollection.list.Find((Booster x) => x.level == playerData.discountShopLevel && x.boosterType == BoosterType.ShopDiscount);
+			discountText.text = "- ALL CATS " + (int)(discountBooster.value * 100f) + "% OFF";
 		}
 		else
 		{
@@ -107,10 +107,10 @@ public class BoosterPopup : MonoBehaviour
 	{
 		// Each buyable row is moved to the front in turn, so buyable rows end up in reverse of
 		// their list order, ahead of the rest.
-		List<BoosterItem> list = boosters.FindAll((BoosterItem x) => x.isCanBuy());
-		for (int i = 0; i < list.Count; i++)
+		List<BoosterItem> buyable = boosters.FindAll((BoosterItem x) => x.isCanBuy());
+		for (int i = 0; i < buyable.Count; i++)
 		{
-			list[i].transform.SetAsFirstSibling();
+			buyable[i].transform.SetAsFirstSibling();
 		}
 	}
 

@@ -67,8 +67,8 @@ public class CharacterMovement : MonoBehaviour
             characterTranform.SetXY(pos.x, pos.y);
             // Samples 5% further along the path and flips 180° on Y when that point lies to the
             // left.
-            var temp = curve.CalcPositionByDistanceRatio(ratio + 0.05f).x - characterTranform.position.x;
-            if (temp < 0)
+            var aheadX = curve.CalcPositionByDistanceRatio(ratio + 0.05f).x - characterTranform.position.x;
+            if (aheadX < 0)
             {
                 renderer.transform.eulerAngles = new Vector3(0, 180, 0);
             }

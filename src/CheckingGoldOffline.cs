@@ -113,9 +113,6 @@ public class CheckingGoldOffline : MonoBehaviour
 
     private System.DateTime GetOfflineTime()
     {
-        var oldpath = PlayerPrefs.GetString("OfflineTime");
-        System.DateTime oldDate = System.Convert.ToDateTime(oldpath);
-
-        return oldDate;
+        return System.Convert.ToDateTime(PlayerPrefs.GetString("OfflineTime"));
     }
 }

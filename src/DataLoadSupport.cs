@@ -39,8 +39,8 @@ public class DataLoadSupport : MonoBehaviour
             Debug.Log("Assign data");
             // A saved file whose list reads as null gets a new list to fill.
             if (missionData.list == null) missionData.list = new List<MissionData>();
-            var tmp = dataService.GetSingleData<MissionCollection>("MiSSION_COLLECTION").list;
-            tmp.ForEach(mission =>
+            var missions = dataService.GetSingleData<MissionCollection>("MiSSION_COLLECTION").list;
+            missions.ForEach(mission =>
             {
                 missionData.list.Add(new MissionData(mission.missionType, mission.ID, 0));
             });

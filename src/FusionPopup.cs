@@ -79,8 +79,8 @@ public class FusionPopup : MonoBehaviour
 			catDataCollection = gameObject.GetService<DataService>().GetSingleData<CatDataCollection>("CAT_DATA_COLLECTION");
 		}
 		CatData catData = catDataCollection.list.Find((CatData x) => x.level == levelFusion);
-		// Needs a cat at levelFusion + 1; merging the top-level cat finds none and item is null.
-		CatData item = catDataCollection.list.Find((CatData x) => x.level == levelFusion + 1);
+		// Needs a cat at levelFusion + 1; merging the top-level cat finds none and resultData is null.
+		CatData resultData = catDataCollection.list.Find((CatData x) => x.level == levelFusion + 1);
 		cat1.sprite = catData.catIcon;
 		cat1.SetNativeSize();
 		cat2.sprite = catData.catIcon;
@@ -89,9 +89,9 @@ public class FusionPopup : MonoBehaviour
 		// 0.25.
 		progressRevenue.fillAmount = (float)levelFusion / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
 		progressSpeed.fillAmount = (float)levelFusion / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-		nameText.text = item.catName;
-		levelText.text = "Lv." + item.level;
-		resultCat.sprite = item.catIcon;
+		nameText.text = resultData.catName;
+		levelText.text = "Lv." + resultData.level;
+		resultCat.sprite = resultData.catIcon;
 		resultCat.SetNativeSize();
 	}
 

@@ -159,13 +159,13 @@ public class MissionPanelUI : MonoBehaviour
 		// The highest-cat level is used as a list index, so index i is the entry one past the cat
 		// at level i if levels start at 1. Example: value 3 with capacity 10000 gives 30000; value
 		// 1 with capacity 5000 gives 5000, raised to the 20000 floor.
-		double num = (double)value * catDataCollection.list[highestCat].GetGoldCapacity();
-		if (num < 20000.0)
+		double reward = value * catDataCollection.list[highestCat].GetGoldCapacity();
+		if (reward < 20000.0)
 		{
 			return 20000;
 		}
 		// The cast to int can overflow for very large capacities.
-		return (int)num;
+		return (int)reward;
 	}
 
 	public bool isFinished()

@@ -33,35 +33,35 @@ public class MissionPopup : MonoBehaviour
 
 	public void SetupMissionList()
 	{
-		System.Collections.Generic.List<Mission> list = missionCollection.list.FindAll((Mission x) => x.missionType == MissionType.Daily);
-		System.Collections.Generic.List<Mission> list2 = missionCollection.list.FindAll((Mission x) => x.missionType == MissionType.Achievement);
+		System.Collections.Generic.List<Mission> dailyMissions = missionCollection.list.FindAll((Mission x) => x.missionType == MissionType.Daily);
+		System.Collections.Generic.List<Mission> achievementMissions = missionCollection.list.FindAll((Mission x) => x.missionType == MissionType.Achievement);
 		// Daily rows are added after the daily title, and the achievement title is moved after
 		// them, so achievement rows follow it.
 		dailyTitle.SetParent(container);
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < dailyMissions.Count; i++)
 		{
-			SetMissionUI(list[i]);
+			SetMissionUI(dailyMissions[i]);
 		}
 		archievermentTitle.SetAsLastSibling();
-		for (int j = 0; j < list2.Count; j++)
+		for (int j = 0; j < achievementMissions.Count; j++)
 		{
-			SetMissionUI(list2[j]);
+			SetMissionUI(achievementMissions[j]);
 		}
 	}
 
 	private void SetMissionUI(Mission mission)
 	{
-		RectTransform component = UnityEngine.Object.Instantiate(missionPanel).GetComponent<RectTransform>();
-		component.SetParent(container);
-		component.localScale = Vector3.one;
-		component.anchoredPosition3D = Vector3.one;
-		component.gameObject.SetActive(value: true);
+		RectTransform row = UnityEngine.Object.Instantiate(missionPanel).GetComponent<RectTransform>();
+		row.SetParent(container);
+		row.localScale = Vector3.one;
+		row.anchoredPosition3D = Vector3.one;
+		row.gameObject.SetActive(value: true);
 		if (mission.missionType == MissionType.Achievement)
 		{
 			// Only achievement rows are tracked for sorting; daily rows keep creation order.
-			missionPanelList.Add(component.gameObject.GetComponent<MissionPanelUI>());
+			missionPanelList.Add(row.gameObject.GetComponent<MissionPanelUI>());
 		}
-		component.GetComponent<MissionPanelUI>().Setup(mission, missionDataList.list.Find((MissionData x) => x.missionID == mission.ID));
+		row.GetComponent<MissionPanelUI>().Setup(mission, missionDataList.list.Find((MissionData x) => x.missionID == mission.ID));
 		Sort();
 	}
 
@@ -79,7 +79,7 @@ public class MissionPopup : MonoBehaviour
 	/// </summary>
 	private void Sort()
 	{
-		int num = archievermentTitle.GetSiblingIndex() + 1;
+		int firstAchievementIndex = archievermentTitle.GetSiblingIndex() + 1;
 		for (int i = 0; i < missionPanelList.Count; i++)
 		{
 			if (missionPanelList[i].isFinished() && missionPanelList[i].isClaimed())
@@ -91,7 +91,7 @@ public class MissionPopup : MonoBehaviour
 		{
 			if (missionPanelList[j].isFinished() && !missionPanelList[j].isClaimed())
 			{
-				missionPanelList[j].transform.SetSiblingIndex(num);
+				missionPanelList[j].transform.SetSiblingIndex(firstAchievementIndex);
 			}
 		}
 	}
