@@ -75,7 +75,7 @@ public class Basket : MonoBehaviour
         var wait = new WaitForEndOfFrame();
         float ratio = 0;
         float tempTime = 0;
-        fish.transform.transform.position = curve.CalcPositionByDistanceRatio(0);
+        fish.transform.position = curve.CalcPositionByDistanceRatio(0);
         fish.gameObject.SetActive(true);
         waterEffect.gameObject.SetActive(true);
         waterEffect.AnimationState.SetAnimation(0,"animation",false);
@@ -85,8 +85,8 @@ public class Basket : MonoBehaviour
             ratio = tempTime / _timeRoll;
             tempTime += Time.deltaTime;
             //object walk 
-            fish.transform.transform.position = curve.CalcPositionByDistanceRatio(ratio); // dot position
-            fish.transform.transform.SetZ(0);
+            fish.transform.position = curve.CalcPositionByDistanceRatio(ratio); // dot position
+            fish.transform.SetZ(0);
             yield return wait;
         }
         fish.gameObject.SetActive(false);
@@ -113,7 +113,7 @@ public class Basket : MonoBehaviour
     {
         // The punch tween is restarted on every tap, even when collection is blocked, and its
         // completion is what allows the next collect.
-        transform.transform.DOKill();
+        transform.DOKill();
         transform.localScale = Vector3.one;
         transform.DOPunchScale(new Vector3(0.3f, 0.3f, 1), 0.35f, 5).OnComplete(()=>collectAble = true);
         if (!collectAble)

@@ -17,11 +17,6 @@ public class DataProviderService : DataService
 
     public override void Init()
     {
-        var setting = new JsonSerializerSettings
-        {
-            PreserveReferencesHandling = PreserveReferencesHandling.Objects
-        };
-
         // A serialized list can still come back null, so it is replaced before LoadSingleData
         // appends to it.
         if (mappingList == null) mappingList = new List<DataMapping>();
@@ -30,8 +25,7 @@ public class DataProviderService : DataService
     }
     void CreateStoredFolder()
     {
-        string path = string.Empty;
-        path = Application.persistentDataPath + "/DataGame";
+        string path = Application.persistentDataPath + "/DataGame";
         if (!File.Exists(path)) Directory.CreateDirectory(path);
     }
     /// <summary>

@@ -26,9 +26,7 @@ public static class FileExtension
 {
     public static string GetPath(this string path)
     {
-        string temp = string.Empty;
-        temp = Application.persistentDataPath + "/DataGame/" + path;
-        return temp;
+        return Application.persistentDataPath + "/DataGame/" + path;
     }
 }
 

@@ -87,8 +87,8 @@ public class FusionPopup : MonoBehaviour
 		cat2.SetNativeSize();
 		// Progress is the level over the level of the last list entry, e.g. level 5 of 20 fills
 		// 0.25.
-		progressRevenue.fillAmount = (float)levelFusion / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-		progressSpeed.fillAmount = (float)levelFusion / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
+		progressRevenue.fillAmount = (float)levelFusion / catDataCollection.list[catDataCollection.list.Count - 1].level;
+		progressSpeed.fillAmount = (float)levelFusion / catDataCollection.list[catDataCollection.list.Count - 1].level;
 		nameText.text = resultData.catName;
 		levelText.text = "Lv." + resultData.level;
 		resultCat.sprite = resultData.catIcon;

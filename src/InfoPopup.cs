@@ -42,8 +42,8 @@ public class InfoPopup : MonoBehaviour
 		catLevel.text = string.Concat("", catData.level);
 		lockImage.gameObject.SetActive(value: false);
 		iconAnimation.gameObject.SetActive(value: true);
-		revenueProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-		fishingRateProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
+		revenueProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
+		fishingRateProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
 		iconAnimation.skeletonDataAsset = catData.OnSpotAnim;
 		iconAnimation.Initialize(overwrite: true);
 	}
@@ -66,8 +66,8 @@ public class InfoPopup : MonoBehaviour
 			catLevel.text = string.Concat("", catData.level);
 			iconAnimation.gameObject.SetActive(value: false);
 			lockImage.gameObject.SetActive(value: true);
-			revenueProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-			fishingRateProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
+			revenueProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
+			fishingRateProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
 			return;
 		}
 		catName.text = string.Concat("", catData.catName);
@@ -76,8 +76,8 @@ public class InfoPopup : MonoBehaviour
 		iconAnimation.gameObject.SetActive(value: true);
 		iconAnimation.skeletonDataAsset = catData.OnSpotAnim;
 		iconAnimation.Initialize(overwrite: true);
-		revenueProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-		fishingRateProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
+		revenueProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
+		fishingRateProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
 	}
 
 	public void Prev()
@@ -93,8 +93,8 @@ public class InfoPopup : MonoBehaviour
 				catLevel.text = string.Concat("", catData.level);
 				iconAnimation.gameObject.SetActive(value: false);
 				lockImage.gameObject.SetActive(value: true);
-				revenueProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-				fishingRateProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
+				revenueProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
+				fishingRateProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
 			}
 			else
 			{
@@ -104,8 +104,8 @@ public class InfoPopup : MonoBehaviour
 				iconAnimation.gameObject.SetActive(value: true);
 				iconAnimation.skeletonDataAsset = catData.OnSpotAnim;
 				iconAnimation.Initialize(overwrite: true);
-				revenueProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
-				fishingRateProgress.fillAmount = (float)catData.level / (float)catDataCollection.list[catDataCollection.list.Count - 1].level;
+				revenueProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
+				fishingRateProgress.fillAmount = (float)catData.level / catDataCollection.list[catDataCollection.list.Count - 1].level;
 			}
 		}
 	}

@@ -109,7 +109,7 @@ public class MissionPanelUI : MonoBehaviour
 	private void Refresh()
 	{
 		progressCountText.text = data.process + "/" + mission.target;
-		processBarCustom.SetCurrentProcess((float)data.process / (float)mission.target);
+		processBarCustom.SetCurrentProcess((float)data.process / mission.target);
 		// Requiring process > 0 keeps a mission with a target of zero from showing as claimable.
 		if (data.process >= mission.target && data.process > 0)
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TalnoNex.Booster;
 
 public class ShopItem : MonoBehaviour 
 {
@@ -320,7 +319,7 @@ public class ShopItem : MonoBehaviour
 			
 		// Assumes a booster exists for every reachable discount level; Find returns null
 		// otherwise.
-		var booster = boosterCollection.list.Find(x => x.boosterType == BoosterType.ShopDiscount && x.level == maxLevelDiscount) as Booster;
+		var booster = boosterCollection.list.Find(x => x.boosterType == BoosterType.ShopDiscount && x.level == maxLevelDiscount);
 		return booster.value;
 		}
 

@@ -89,7 +89,7 @@ MMEventListener<MMFinishMergeCatEvent>
 			
 		// FindQuickBuyCat is re-evaluated per lookup; both calls see the same player data, so they
 		// agree.
-		var catData = catDataCollection.list.Find((x) => x.level == FindQuickBuyCat()) as CatData;
+		var catData = catDataCollection.list.Find((x) => x.level == FindQuickBuyCat());
 		var item = itemsList.Find(x => x.levelCat == FindQuickBuyCat());
 		// Assumes a shop item exists for the quick-buy level; Find would return null otherwise.
 		if (item.GetPriceWithDiscount() <= playerData.Gold)

@@ -34,7 +34,6 @@ public class SpotManager : Singleton<SpotManager>
     }
     void Start()
     {
-        var spotsUnlocked = gameObject.GetService<DataService>().GetSingleData<SpotDataSave>("SLOT_DATA");
         playerData = gameObject.GetService<DataService>().GetSingleData<PlayerData>("PLAYER_DATA");
         if(spots == null)
         {
