@@ -157,7 +157,7 @@ public class CatData
     public float GetFishingTime()
     {
         // Level 1 gives 3 s, level 11 about 1.99 s.
-        return 3f * Mathf.Pow(0.96f, level - 1);
+        return CatDataCollection.basicFishingTime * Mathf.Pow(0.96f, level - 1);
     }
 
     public double GetGoldCapacity()
